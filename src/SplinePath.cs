@@ -8,6 +8,7 @@ public class SplinePath : SerializedMonoBehaviour
     [Serializable]
     public class Anchor
     {
+        [OnValueChanged("UpdatePosition")]
         public Vector3 position;
         public Vector3 handleAPosition;
         public Vector3 handleBPosition;
