@@ -104,8 +104,8 @@ public class SplinePath : SerializedMonoBehaviour
         else
         {
             // Reached when t lies beyond 1; the point is clamped to the end of the last segment.
-            PrevAnchor = anchors[anchorId - 1];
-            AheadAnchor = anchors[anchorId];
+            PrevAnchor = anchors[anchors.Count - 2];
+            AheadAnchor = anchors[anchors.Count - 1];
             segmentT = 1;
         }
 

@@ -32,6 +32,7 @@ public class SplinePathTests
 
         Near(Origin + anchors[0].position, path.GetPositionAt(0));
         Near(Origin + anchors[3].position, path.GetPositionAt(1));
+        Near(Origin + anchors[3].position, path.GetPositionAt(3));
         Vector3 a = anchors[1].position, b = anchors[1].handleBPosition, c = anchors[2].handleAPosition, d = anchors[2].position;
         Near(Origin + (a + b * 3 + c * 3 + d) * (1f / 8), path.GetPositionAt(0.5f));
     }
