@@ -159,7 +159,7 @@ public class SplinePath : SerializedMonoBehaviour
         Vector3 oldPos = GetPositionAt(0);
         float toThePointStep = stepSize;
 
-        for (float t = .0f; t < 1.0f; t += stepSize)
+        for (float t = stepSize; t < 1.0f; t += stepSize)
         {
             totalDistance += Vector3.Distance(oldPos, GetPositionAt(t));
             oldPos = GetPositionAt(t);
@@ -174,14 +174,10 @@ public class SplinePath : SerializedMonoBehaviour
             }
         }
 
-        // Used only when the distance exceeds the sampled length; this evaluates the first segment
-        // alone and, unlike other positions, omits transform.position.
-        Anchor prevAnchor = anchors[0];
-        Anchor aheadAnchor = anchors[1];
-
+        // Used only when the distance exceeds the sampled length; past the length this gives the end.
         // splineLength is set in Start, so before Start it is zero and this division gives
         // infinity or NaN.
-        return CubicLerp(prevAnchor.position, prevAnchor.handleBPosition, aheadAnchor.handleAPosition, aheadAnchor.position, unitDistance/splineLength);
+        return GetPositionAt(unitDistance/splineLength);
     }
 
     public bool ReachDestination(Vector3 _position)

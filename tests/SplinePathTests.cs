@@ -5,6 +5,7 @@ using Xunit;
 public class SplinePathTests
 {
     static readonly Vector3 Origin = new Vector3(2, -1, 5);
+    static readonly Vector3[] Straight = { new Vector3(0, 0, 0), new Vector3(3, 0, 0), new Vector3(3, 4, 0) };
 
     // Joins a path as the example does: transform moved, anchors added and placed, then Start.
     static SplinePath Build(params Vector3[] points)
@@ -40,7 +41,7 @@ public class SplinePathTests
     [Fact]
     public void GetSplineLengthOfAStraightPath()
     {
-        Assert.Equal(7f, Build(new Vector3(0, 0, 0), new Vector3(3, 0, 0), new Vector3(3, 4, 0)).GetSplineLength(), 3);
+        Assert.Equal(7f, Build(Straight).GetSplineLength(), 3);
     }
 
     [Fact]
@@ -74,5 +75,14 @@ public class SplinePathTests
         Inspector.Edit(anchors[1], "position", new Vector3(5, 0, 0));
         Assert.Equal(new Vector3(5, 0, 0), anchors[1].handleAPosition);
         Assert.Equal(new Vector3(2, 2, 0), anchors[1].handleBPosition);
+    }
+
+    [Fact]
+    public void GetPositionAtUnitsFromTheStartToPastTheEnd()
+    {
+        SplinePath path = Build(Straight);
+        Near(Origin, path.GetPositionAtUnits(0));
+        Near(Origin + new Vector3(3, 2, 0), path.GetPositionAtUnits(5));
+        Near(Origin + Straight[2], path.GetPositionAtUnits(20));
     }
 }
