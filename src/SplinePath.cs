@@ -182,7 +182,7 @@ public class SplinePath : SerializedMonoBehaviour
 
     public bool ReachDestination(Vector3 _position)
     {
-        // Compares against the last anchor's local position, without transform.position.
-        return Vector3.Distance(_position, anchors[anchors.Count-1].position) < 0.11f;
+        // Compares against the last anchor's world position, transform.position included.
+        return Vector3.Distance(_position, transform.position + anchors[anchors.Count-1].position) < 0.11f;
     }
 }

@@ -85,4 +85,12 @@ public class SplinePathTests
         Near(Origin + new Vector3(3, 2, 0), path.GetPositionAtUnits(5));
         Near(Origin + Straight[2], path.GetPositionAtUnits(20));
     }
+
+    [Fact]
+    public void ReachDestinationAtTheEndInWorldSpaceOnly()
+    {
+        SplinePath path = Build(Straight);
+        Assert.True(path.ReachDestination(path.GetPositionAt(1)));
+        Assert.False(path.ReachDestination(path.GetPositionAt(1) + new Vector3(0.5f, 0, 0)));
+    }
 }
