@@ -20,7 +20,7 @@ namespace UnityEngine
         {
             get
             {
-                float length = (float)Math.Sqrt(x * x + y * y + z * z);
+                float length = Distance(this, new Vector3());
                 return length > 1e-5f ? this * (1 / length) : new Vector3();
             }
         }
