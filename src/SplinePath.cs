@@ -68,10 +68,10 @@ public class SplinePath : SerializedMonoBehaviour
     
     public Vector3 CubicLerp(Vector3 a, Vector3 b, Vector3 c, Vector3 d, float t)
     {
-        Vector3 QacB = QuadraticLerp(a, b, c, t);
-        Vector3 QbcD = QuadraticLerp(b, c, d, t);
+        Vector3 ABC = QuadraticLerp(a, b, c, t);
+        Vector3 BCD = QuadraticLerp(b, c, d, t);
 
-        return Vector3.Lerp(QacB, QbcD, t);
+        return Vector3.Lerp(ABC, BCD, t);
     }
 
     public Vector3 GetPositionAt(float t)
