@@ -157,7 +157,6 @@ public class SplinePath : SerializedMonoBehaviour
     {
         float totalDistance = 0;
         Vector3 oldPos = GetPositionAt(0);
-        float toThePointStep = stepSize;
 
         for (float t = stepSize; t < 1.0f; t += stepSize)
         {
@@ -168,7 +167,7 @@ public class SplinePath : SerializedMonoBehaviour
             {
                 // Steps back along the last sampled chord so the returned point lands at the
                 // requested distance rather than overshooting by up to one step.
-                Vector3 direction = (GetPositionAt(t) - GetPositionAt(t - toThePointStep)).normalized;
+                Vector3 direction = (GetPositionAt(t) - GetPositionAt(t - stepSize)).normalized;
 
                 return GetPositionAt(t) + direction * (unitDistance - totalDistance);
             }
